@@ -118,12 +118,12 @@ public class LevelSelection : MonoBehaviour {
     }
 
     /// <summary>
-    /// Makes the first child image transparent on the first num buttons. num must not exceed
-    /// levelButton.Length.
+    /// Makes the first child image transparent on the first num buttons, or on all of them when
+    /// num exceeds levelButton.Length.
     /// </summary>
     void unlockLevels(int num)
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < num && i < levelButton.Length; i++)
         {
             levelButton[i].transform.GetChild(0).GetComponent<Image>().color = new Color32(255, 255, 255, 0);
         }

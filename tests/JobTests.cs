@@ -122,6 +122,9 @@ public class JobTests
         Play("load Main Menu", "click MainCamera WatchVideoNow");
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockedLevel"));
         Assert.Equal(0, LockAlpha("Level2"));
+        // Past the last button, a video and the picker's next opening still run to their end.
+        Assert.DoesNotContain("Exception", Play("pref UnlockedLevel 20", "load Main Menu",
+            "click MainCamera WatchVideoNow", "load Main Menu"));
     }
 
     [Fact]
