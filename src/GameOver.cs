@@ -184,9 +184,7 @@ public class GameOver : MonoBehaviour {
 
     public void NextFun()
     {
-        int k = 0;
         PlayerPrefs.SetInt("NextBtn", PlayerPrefs.GetInt("NextBtn") + 1);
-        k = PlayerPrefs.GetInt("NextBtn");
         MyAdManager.Instance.showUnityAds();
         loading.SetActive(true);
         StartCoroutine(waitforNextLevel());
