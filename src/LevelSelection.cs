@@ -132,10 +132,6 @@ public class LevelSelection : MonoBehaviour {
     void setLevelDefault()
     {
         PlayerPrefs.SetInt("Level",1);
-        for (int i = 0; i < levelButton.Length; i++)
-        {
-            int index = i + 1;
-        }
     }
 
     public void WatchVideoNow()
